@@ -1,0 +1,76 @@
+using UnityEngine;
+using System.Xml;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds the page map as parallel static lists indexed by order id minus one; every list must stay
+/// the same length for lookups to line up.
+/// </summary>
+public class MapData : MonoBehaviour
+{
+    public static int pageLength=0;
+
+    public static List<int> pageId = new List<int>();
+    public static List<string> pageName = new List<string>();
+    public static List<int> pageOrderId = new List<int>();
+    public static List<Vector3> itemTo = new List<Vector3>();
+    public static List<int> autoPage = new List<int>();
+    public static List<bool> isDisplayItem = new List<bool>();
+    public static List<int> getItem = new List<int>();
+    public static List<int> lostItem = new List<int>();
+    public static List<int> endingId = new List<int>();
+    public static List<int> musicBoxId = new List<int>();
+    public static List<int> soundId = new List<int>();
+    public static int itemKnifeChangePage=0;
+
+    public static MapDataMusic musicBox = new MapDataMusic();
+
+    public static void LoadFromXML(string str1){
+        XmlDocument xmlDoc = new XmlDocument();
+        // A null resolver stops the parser from fetching external DTDs or entities while loading.
+        xmlDoc.XmlResolver = null;
+        xmlDoc.LoadXml(str1);
+        pageLength = int.Parse(xmlDoc.GetElementsByTagName("pageLength")[0].InnerText);
+        // Only these three lists are cleared, so loading twice appends stale entries to the other
+        // lists and breaks the shared indexing.
+        pageId.Clear();
+        pageName.Clear();
+        pageOrderId.Clear();
+        Debug.Log("pageLength="+pageLength);
+        XmlDocument xmlPageList = new XmlDocument();
+        // Order ids are 1-based: the first page element gets order id 1 and sits at index 0.
+        for(int i=1;i <= pageLength;i++){
+            xmlPageList.LoadXml(xmlDoc.GetElementsByTagName("page")[i-1].OuterXml);
+            pageId.Add(int.Parse(xmlPageList.GetElementsByTagName("id")[0].InnerText));
+            pageName.Add(xmlPageList.GetElementsByTagName("bitmapName")[0].InnerText);
+            pageOrderId.Add(i);
+            isDisplayItem.Add(bool.Parse(xmlPageList.GetElementsByTagName("isDisplayItem")[0].InnerText));
+            // Each page needs at least three iBtnTo elements, read as the x, y and z of the
+            // vector.
+            itemTo.Add(new Vector3(int.Parse(xmlPageList.GetElementsByTagName("iBtnTo")[0].InnerText),
+                (int.Parse(xmlPageList.GetElementsByTagName("iBtnTo")[1].InnerText)),
+                (int.Parse(xmlPageList.GetElementsByTagName("iBtnTo")[2].InnerText))));
+            autoPage.Add(int.Parse(xmlPageList.GetElementsByTagName("autoPage")[0].InnerText));
+            getItem.Add(int.Parse(xmlPageList.GetElementsByTagName("getItem")[0].InnerText));
+            lostItem.Add(int.Parse(xmlPageList.GetElementsByTagName("lostItem")[0].InnerText));
+            endingId.Add(int.Parse(xmlPageList.GetElementsByTagName("endingId")[0].InnerText));
+            musicBoxId.Add(int.Parse(xmlPageList.GetElementsByTagName("musicBoxId")[0].InnerText));
+            soundId.Add(int.Parse(xmlPageList.GetElementsByTagName("soundId")[0].InnerText));
+        }
+        itemKnifeChangePage = int.Parse(xmlDoc.GetElementsByTagName("itemKnifeChangePage")[0].InnerText);
+        musicBox.LoadFromXML(xmlDoc.GetElementsByTagName("musicManager")[0].OuterXml);
+    }
+
+    /// <summary>
+    /// Linear search over the loaded pages; an unknown page id falls back to order id 1 instead of
+    /// failing.
+    /// </summary>
+    public static int GetOrderIdByPageId(int pageId1){
+        for(int i=1;i <= pageLength;i++){
+            if(pageId[i-1] == pageId1){
+                return pageOrderId[i-1];
+            }
+        }
+        return 1;
+    }
+}
