@@ -31,11 +31,17 @@ public class MapData : MonoBehaviour
         xmlDoc.XmlResolver = null;
         xmlDoc.LoadXml(str1);
         pageLength = int.Parse(xmlDoc.GetElementsByTagName("pageLength")[0].InnerText);
-        // Only these three lists are cleared, so loading twice appends stale entries to the other
-        // lists and breaks the shared indexing.
         pageId.Clear();
         pageName.Clear();
         pageOrderId.Clear();
+        itemTo.Clear();
+        autoPage.Clear();
+        isDisplayItem.Clear();
+        getItem.Clear();
+        lostItem.Clear();
+        endingId.Clear();
+        musicBoxId.Clear();
+        soundId.Clear();
         Debug.Log("pageLength="+pageLength);
         XmlDocument xmlPageList = new XmlDocument();
         // Order ids are 1-based: the first page element gets order id 1 and sits at index 0.

@@ -122,7 +122,7 @@ public class SoundManager : MonoBehaviour
 	private IEnumerator musicFadeOutCoroutine ()
 	{
 		// Lerps every channel from the current box's level to the next box's over about one second
-		// of frame time, scaled by the master volume.
+		// of frame time, scaled by the master volume, and ends on the next box's level.
 		for (float i = 0; i <= 1; i += Time.deltaTime) {
 			for (int j = 1; j <= 14; j++) {
 				float voldiff = MapData.musicBox.volume [GameSound.nextMusicBoxId] [j - 1] - MapData.musicBox.volume [GameSound.currentMusicBoxId] [j - 1];
@@ -130,14 +130,20 @@ public class SoundManager : MonoBehaviour
 			}
 			yield return 0;
 		}
+		for (int j = 1; j <= 14; j++) {
+			audioSourceList_music [j - 1].volume = MapData.musicBox.volume [GameSound.nextMusicBoxId] [j - 1] * GameSound.totalVolume;
+		}
 	}
 
 	private void musicBoxFadeIn ()
 	{
 		// Stopping a running caption fade keeps two coroutines from writing alpha at the same
-		// time, though the earlier caption may stay visible.
+		// time; the captions are hidden so the earlier one does not stay visible.
 		if (musicBoxFadeInRoutine != null) {
 			StopCoroutine (musicBoxFadeInRoutine);
+			for (int i = 1; i <= 2; i++) {
+				musicBoxInfoPic [i - 1].transform.localScale = new Vector3 (0f, 0f, 0f);
+			}
 		}
 		musicBoxFadeInRoutine = StartCoroutine (musicBoxFadeInCoroutine ());
 	}
