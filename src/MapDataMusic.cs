@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -36,8 +37,8 @@ public class MapDataMusic
             xmlMusicBox.LoadXml(xmlDoc.GetElementsByTagName("musicBox")[i-1].OuterXml);
             int channelNum = int.Parse(xmlMusicBox.GetElementsByTagName("channelNum")[0].InnerText);
             int musicId1 = int.Parse(xmlMusicBox.GetElementsByTagName("musicId")[0].InnerText);
-            float gameVolume1 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[0].InnerText);
-            float gamePan1 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[0].InnerText);
+            float gameVolume1 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[0].InnerText, CultureInfo.InvariantCulture);
+            float gamePan1 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[0].InnerText, CultureInfo.InvariantCulture);
             int musicId2;
             float gameVolume2;
             float gamePan2;
@@ -45,8 +46,8 @@ public class MapDataMusic
             // since j starts at 1.
             if(channelNum>1){
                 musicId2 = int.Parse(xmlMusicBox.GetElementsByTagName("musicId")[1].InnerText);
-                gameVolume2 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[1].InnerText);
-                gamePan2 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[1].InnerText);
+                gameVolume2 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[1].InnerText, CultureInfo.InvariantCulture);
+                gamePan2 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[1].InnerText, CultureInfo.InvariantCulture);
             }else{
                 musicId2 = 0;
                 gameVolume2 = 0;
