@@ -25,11 +25,11 @@ public class MapData : MonoBehaviour
 
     public static MapDataMusic musicBox = new MapDataMusic();
 
-    public static void LoadFromXML(string str1){
+    public static void LoadFromXML(string xml){
         XmlDocument xmlDoc = new XmlDocument();
         // A null resolver stops the parser from fetching external DTDs or entities while loading.
         xmlDoc.XmlResolver = null;
-        xmlDoc.LoadXml(str1);
+        xmlDoc.LoadXml(xml);
         pageLength = int.Parse(xmlDoc.GetElementsByTagName("pageLength")[0].InnerText);
         pageId.Clear();
         pageName.Clear();
@@ -43,25 +43,25 @@ public class MapData : MonoBehaviour
         musicBoxId.Clear();
         soundId.Clear();
         Debug.Log("pageLength="+pageLength);
-        XmlDocument xmlPageList = new XmlDocument();
+        XmlDocument xmlPage = new XmlDocument();
         // Order ids are 1-based: the first page element gets order id 1 and sits at index 0.
         for(int i=1;i <= pageLength;i++){
-            xmlPageList.LoadXml(xmlDoc.GetElementsByTagName("page")[i-1].OuterXml);
-            pageId.Add(int.Parse(xmlPageList.GetElementsByTagName("id")[0].InnerText));
-            pageName.Add(xmlPageList.GetElementsByTagName("bitmapName")[0].InnerText);
+            xmlPage.LoadXml(xmlDoc.GetElementsByTagName("page")[i-1].OuterXml);
+            pageId.Add(int.Parse(xmlPage.GetElementsByTagName("id")[0].InnerText));
+            pageName.Add(xmlPage.GetElementsByTagName("bitmapName")[0].InnerText);
             pageOrderId.Add(i);
-            isDisplayItem.Add(bool.Parse(xmlPageList.GetElementsByTagName("isDisplayItem")[0].InnerText));
+            isDisplayItem.Add(bool.Parse(xmlPage.GetElementsByTagName("isDisplayItem")[0].InnerText));
             // Each page needs at least three iBtnTo elements, read as the x, y and z of the
             // vector.
-            itemTo.Add(new Vector3(int.Parse(xmlPageList.GetElementsByTagName("iBtnTo")[0].InnerText),
-                (int.Parse(xmlPageList.GetElementsByTagName("iBtnTo")[1].InnerText)),
-                (int.Parse(xmlPageList.GetElementsByTagName("iBtnTo")[2].InnerText))));
-            autoPage.Add(int.Parse(xmlPageList.GetElementsByTagName("autoPage")[0].InnerText));
-            getItem.Add(int.Parse(xmlPageList.GetElementsByTagName("getItem")[0].InnerText));
-            lostItem.Add(int.Parse(xmlPageList.GetElementsByTagName("lostItem")[0].InnerText));
-            endingId.Add(int.Parse(xmlPageList.GetElementsByTagName("endingId")[0].InnerText));
-            musicBoxId.Add(int.Parse(xmlPageList.GetElementsByTagName("musicBoxId")[0].InnerText));
-            soundId.Add(int.Parse(xmlPageList.GetElementsByTagName("soundId")[0].InnerText));
+            itemTo.Add(new Vector3(int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[0].InnerText),
+                (int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[1].InnerText)),
+                (int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[2].InnerText))));
+            autoPage.Add(int.Parse(xmlPage.GetElementsByTagName("autoPage")[0].InnerText));
+            getItem.Add(int.Parse(xmlPage.GetElementsByTagName("getItem")[0].InnerText));
+            lostItem.Add(int.Parse(xmlPage.GetElementsByTagName("lostItem")[0].InnerText));
+            endingId.Add(int.Parse(xmlPage.GetElementsByTagName("endingId")[0].InnerText));
+            musicBoxId.Add(int.Parse(xmlPage.GetElementsByTagName("musicBoxId")[0].InnerText));
+            soundId.Add(int.Parse(xmlPage.GetElementsByTagName("soundId")[0].InnerText));
         }
         itemKnifeChangePage = int.Parse(xmlDoc.GetElementsByTagName("itemKnifeChangePage")[0].InnerText);
         musicBox.LoadFromXML(xmlDoc.GetElementsByTagName("musicManager")[0].OuterXml);

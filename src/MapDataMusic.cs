@@ -15,13 +15,13 @@ public class MapDataMusic
     public List<float[]> pan = new List<float[]>();
     public List<int> musicInfoId = new List<int>();
 
-    public void LoadFromXML(string str1){
+    public void LoadFromXML(string xml){
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
         this.volume.Clear();
         this.pan.Clear();
         this.musicInfoId.Clear();
-        xmlDoc.LoadXml(str1);
+        xmlDoc.LoadXml(xml);
         XmlDocument xmlMusicBox = new XmlDocument();
         musicBoxNum = int.Parse(xmlDoc.GetElementsByTagName("musicBoxNum")[0].InnerText);
         // Box 0 is an all-zero row so a page with musicBoxId 0 mutes every channel and row i
