@@ -37,21 +37,21 @@ public class MapDataMusic
             xmlMusicBox.LoadXml(xmlDoc.GetElementsByTagName("musicBox")[i-1].OuterXml);
             int channelNum = int.Parse(xmlMusicBox.GetElementsByTagName("channelNum")[0].InnerText);
             int musicId1 = int.Parse(xmlMusicBox.GetElementsByTagName("musicId")[0].InnerText);
-            float gameVolume1 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[0].InnerText, CultureInfo.InvariantCulture);
-            float gamePan1 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[0].InnerText, CultureInfo.InvariantCulture);
+            float volume1 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[0].InnerText, CultureInfo.InvariantCulture);
+            float pan1 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[0].InnerText, CultureInfo.InvariantCulture);
             int musicId2;
-            float gameVolume2;
-            float gamePan2;
+            float volume2;
+            float pan2;
             // A box with one channel leaves the second track id at 0, which matches no channel
             // since j starts at 1.
             if(channelNum>1){
                 musicId2 = int.Parse(xmlMusicBox.GetElementsByTagName("musicId")[1].InnerText);
-                gameVolume2 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[1].InnerText, CultureInfo.InvariantCulture);
-                gamePan2 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[1].InnerText, CultureInfo.InvariantCulture);
+                volume2 = float.Parse(xmlMusicBox.GetElementsByTagName("volume")[1].InnerText, CultureInfo.InvariantCulture);
+                pan2 = float.Parse(xmlMusicBox.GetElementsByTagName("pan")[1].InnerText, CultureInfo.InvariantCulture);
             }else{
                 musicId2 = 0;
-                gameVolume2 = 0;
-                gamePan2 = 0;
+                volume2 = 0;
+                pan2 = 0;
             }
             this.volume.Add(new float[14]);
             this.pan.Add(new float[14]);
@@ -61,12 +61,12 @@ public class MapDataMusic
                 this.volume[i][j-1] = 0;
                 this.pan[i][j-1] = 0;
                 if(j == musicId1){
-                    this.volume[i][j-1] = gameVolume1;
-                    this.pan[i][j-1] = gamePan1;
+                    this.volume[i][j-1] = volume1;
+                    this.pan[i][j-1] = pan1;
                 }
                 if(j == musicId2){
-                    this.volume[i][j-1] = gameVolume2;
-                    this.pan[i][j-1] = gamePan2;
+                    this.volume[i][j-1] = volume2;
+                    this.pan[i][j-1] = pan2;
                 }
             }
             this.musicInfoId.Add(int.Parse(xmlMusicBox.GetElementsByTagName("musicInfoId")[0].InnerText));
