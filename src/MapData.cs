@@ -54,8 +54,8 @@ public class MapData : MonoBehaviour
             // Each page needs at least three iBtnTo elements, read as the x, y and z of the
             // vector.
             itemTo.Add(new Vector3(int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[0].InnerText),
-                (int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[1].InnerText)),
-                (int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[2].InnerText))));
+                int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[1].InnerText),
+                int.Parse(xmlPage.GetElementsByTagName("iBtnTo")[2].InnerText)));
             autoPage.Add(int.Parse(xmlPage.GetElementsByTagName("autoPage")[0].InnerText));
             getItem.Add(int.Parse(xmlPage.GetElementsByTagName("getItem")[0].InnerText));
             lostItem.Add(int.Parse(xmlPage.GetElementsByTagName("lostItem")[0].InnerText));
