@@ -76,9 +76,9 @@ public class SoundManager : MonoBehaviour
 				audioSourceList_system [i - 1].volume = GameSound.volume_system * 0.01f * GameSound.totalVolume;
 			}
 			int orderId = MapData.GetOrderIdByPageId (GameStatus.currentPage);
-			int musicBoxInfoId = MapData.musicBoxId [orderId - 1];
+			int musicBoxId = MapData.musicBoxId [orderId - 1];
 			for (int i = 1; i <= 14; i++) {
-				audioSourceList_music [i - 1].volume = MapData.musicBox.volume [musicBoxInfoId] [i - 1] * GameSound.totalVolume;
+				audioSourceList_music [i - 1].volume = MapData.musicBox.volume [musicBoxId] [i - 1] * GameSound.totalVolume;
 			}
 		}
 
@@ -87,17 +87,17 @@ public class SoundManager : MonoBehaviour
 			Debug.Log ("music changed");
 			musicFadeOut ();
 			int orderId = MapData.GetOrderIdByPageId (GameStatus.currentPage);
-			int orderId2 = MapData.GetOrderIdByPageId (GameStatus.prePage);
-			int musicBoxInfoId = MapData.musicBoxId [orderId - 1];
-			int musicBoxInfoId2 = MapData.musicBoxId [orderId2 - 1];
+			int preOrderId = MapData.GetOrderIdByPageId (GameStatus.prePage);
+			int musicBoxId = MapData.musicBoxId [orderId - 1];
+			int preMusicBoxId = MapData.musicBoxId [preOrderId - 1];
 			// A caption and restart happen only when the box actually changes, is not the silent
 			// box 0, and has a caption id above zero.
-			if (musicBoxInfoId != musicBoxInfoId2 && musicBoxInfoId > 0 && MapData.musicBox.musicInfoId [musicBoxInfoId] > 0) {
+			if (musicBoxId != preMusicBoxId && musicBoxId > 0 && MapData.musicBox.musicInfoId [musicBoxId] > 0) {
 				// Restarts the first channel louder than 0.1, so the new track starts from its
 				// beginning; defaults to channel 1 if none is.
 				int musicId = 1;
 				for (int i = 1; i <= 14; i++) {
-					if (MapData.musicBox.volume [musicBoxInfoId] [i - 1] > 0.1f) {
+					if (MapData.musicBox.volume [musicBoxId] [i - 1] > 0.1f) {
 						musicId = i;
 						break;
 					}
@@ -105,7 +105,7 @@ public class SoundManager : MonoBehaviour
 				// Stop before Play forces a restart even if the channel is already playing.
 				audioSourceList_music [musicId - 1].Stop ();
 				audioSourceList_music [musicId - 1].Play ();
-				nextMusicBoxInfoId = MapData.musicBox.musicInfoId [musicBoxInfoId];
+				nextMusicBoxInfoId = MapData.musicBox.musicInfoId [musicBoxId];
 				musicBoxFadeIn ();
 			}
 		}
