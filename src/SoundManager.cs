@@ -150,7 +150,7 @@ public class SoundManager : MonoBehaviour
 
 	private IEnumerator musicBoxFadeInCoroutine ()
 	{
-		UnityEngine.Debug.Log ("music Info start");
+		Debug.Log ("music Info start");
 		// Caption ids are 1-based and must be 1 or 2, the size of the caption array.
 		musicBoxInfoPicImage [nextMusicBoxInfoId - 1].color = new Color (1, 1, 1, 0);
 		musicBoxInfoPic [nextMusicBoxInfoId - 1].transform.localScale = new Vector3 (1f, 1f, 1f);
