@@ -21,8 +21,8 @@ public class SoundManager : MonoBehaviour
 	private GameObject[] musicBoxInfoPic = new GameObject[2];
 	private Image[] musicBoxInfoPicImage = new Image[2];
 
-	private Coroutine musicFadeOutRoutine;
-	private Coroutine musicBoxFadeInRoutine;
+	private Coroutine musicCrossfadeRoutine;
+	private Coroutine musicBoxInfoFadeInRoutine;
 
 	// Use this for initialization
 	void Start ()
@@ -85,7 +85,7 @@ public class SoundManager : MonoBehaviour
 		if (GameSound.musicBoxChanged) {
 			GameSound.musicBoxChanged = false;
 			Debug.Log ("music changed");
-			musicFadeOut ();
+			musicCrossfade ();
 			int orderId = MapData.GetOrderIdByPageId (GameStatus.currentPage);
 			int preOrderId = MapData.GetOrderIdByPageId (GameStatus.prePage);
 			int musicBoxId = MapData.musicBoxId [orderId - 1];
@@ -106,20 +106,20 @@ public class SoundManager : MonoBehaviour
 				audioSourceList_music [musicId - 1].Stop ();
 				audioSourceList_music [musicId - 1].Play ();
 				nextMusicBoxInfoId = MapData.musicBox.musicInfoId [musicBoxId];
-				musicBoxFadeIn ();
+				musicBoxInfoFadeIn ();
 			}
 		}
 	}
 
-	private void musicFadeOut ()
+	private void musicCrossfade ()
 	{
-		if (musicFadeOutRoutine != null) {
-			StopCoroutine (musicFadeOutRoutine);
+		if (musicCrossfadeRoutine != null) {
+			StopCoroutine (musicCrossfadeRoutine);
 		}
-		musicFadeOutRoutine = StartCoroutine (musicFadeOutCoroutine ());
+		musicCrossfadeRoutine = StartCoroutine (musicCrossfadeCoroutine ());
 	}
 
-	private IEnumerator musicFadeOutCoroutine ()
+	private IEnumerator musicCrossfadeCoroutine ()
 	{
 		// Lerps every channel from the current box's level to the next box's over about one second
 		// of frame time, scaled by the master volume, and ends on the next box's level.
@@ -135,20 +135,20 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 
-	private void musicBoxFadeIn ()
+	private void musicBoxInfoFadeIn ()
 	{
 		// Stopping a running caption fade keeps two coroutines from writing alpha at the same
 		// time; the captions are hidden so the earlier one does not stay visible.
-		if (musicBoxFadeInRoutine != null) {
-			StopCoroutine (musicBoxFadeInRoutine);
+		if (musicBoxInfoFadeInRoutine != null) {
+			StopCoroutine (musicBoxInfoFadeInRoutine);
 			for (int i = 1; i <= 2; i++) {
 				musicBoxInfoPic [i - 1].transform.localScale = new Vector3 (0f, 0f, 0f);
 			}
 		}
-		musicBoxFadeInRoutine = StartCoroutine (musicBoxFadeInCoroutine ());
+		musicBoxInfoFadeInRoutine = StartCoroutine (musicBoxInfoFadeInCoroutine ());
 	}
 
-	private IEnumerator musicBoxFadeInCoroutine ()
+	private IEnumerator musicBoxInfoFadeInCoroutine ()
 	{
 		Debug.Log ("music Info start");
 		// Caption ids are 1-based and must be 1 or 2, the size of the caption array.
